@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MarkdownSharp;
 using SimperiumSharp.Interfaces;
 using SimperiumSharp.Json;
 using Newtonsoft.Json;
