@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 using Notation.DataAccess;
 using Notation.Localization;
@@ -108,7 +109,7 @@ namespace Notation
 				if (note.Deleted != true)
 				{
 					listNotes.Items.Add(note);
-					if (selected != null && note.FileName == selected.FileName)
+					if (selected != null && Path.GetFileName(note.FileName) == Path.GetFileName(selected.FileName))
 					{
 						listNotes.SelectedItem = note;
 					}
@@ -173,6 +174,7 @@ namespace Notation
 			diskPersistence.Insert(note);
 			listNotes.Items.Insert(0, note);
 			listNotes.SelectedItem = note;
+			ShowSelectedNote();
 			txtNote.Focus();
 		}
 
@@ -198,8 +200,7 @@ namespace Notation
 			{
 				diskPersistence.Delete(note);
 			}
-			listNotes.Items.Remove(note);
-			ShowSelectedNote();
+			LoadNotes();
 		}
 
 		private void btnAbout_Click(object sender, EventArgs e)
