@@ -99,7 +99,7 @@ namespace SimperiumServer
                 }
                 string token = Guid.NewGuid().ToString("N");
                 tokens.Add(token);
-                answer = new JObject(new JProperty("access_token", token)).ToString();
+                answer = new JObject(new JProperty("access_token", token)).ToString(Formatting.None);
                 return 200;
             }
             if (parts.Length < 4 || parts[2] != "note")
