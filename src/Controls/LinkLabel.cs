@@ -7,7 +7,6 @@ namespace Notation.Controls
     // A Label that looks and acts like a link: hand cursor, underlined while the mouse is over it.
     public class LinkLabel : Label
     {
-        private Color hoverColor = Color.Empty;
         private Color regularColor = Color.Empty;
 
         public LinkLabel()
@@ -18,11 +17,7 @@ namespace Notation.Controls
         /// <summary>
         /// ForeColor while the mouse is over the link; Color.Empty keeps the ForeColor.
         /// </summary>
-        public Color HoverColor
-        {
-            get { return hoverColor; }
-            set { hoverColor = value; }
-        }
+        public Color HoverColor { get; set; }
 
         /// <summary>
         /// ForeColor while the mouse is not over the link; Color.Empty keeps the ForeColor.
@@ -51,7 +46,7 @@ namespace Notation.Controls
 
         private void SetLook(bool hover)
         {
-            Color color = hover ? hoverColor : regularColor;
+            Color color = hover ? HoverColor : regularColor;
             if (!color.IsEmpty)
                 ForeColor = color;
             Font = new Font(Font, hover ? Font.Style | FontStyle.Underline : Font.Style & ~FontStyle.Underline);

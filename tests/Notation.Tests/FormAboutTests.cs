@@ -14,7 +14,7 @@ namespace Notation.Tests
                 form.Show();
                 Assert.Equal("Notation " + typeof(FormAbout).Assembly.GetName().Version, form.Controls.Find("lblProgramNameVersion", false).Single().Text);
                 Assert.EndsWith("Copyright " + DateTime.Now.Year, form.Controls.Find("lblCopyright", false).Single().Text);
-                Assert.Equal("OK", form.AcceptButton is System.Windows.Forms.Button ? ((System.Windows.Forms.Button)form.AcceptButton).Text : null);
+                Assert.Equal("OK", ((System.Windows.Forms.Button)form.AcceptButton).Text);
             }
         }
     }

@@ -15,21 +15,19 @@ namespace Notation.Tests
     {
         private static readonly string Config = Path.Combine(Path.GetTempPath(), "notation-tests-" + Guid.NewGuid().ToString("N"));
 
-        protected readonly string NotesPath;
-
         protected TestFolder()
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Config);
-            NotesPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Notation", "Notes");
-            if (Directory.Exists(NotesPath))
+            string notesPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Notation", "Notes");
+            if (Directory.Exists(notesPath))
             {
-                Directory.Delete(NotesPath, true);
+                Directory.Delete(notesPath, true);
             }
         }
 
-        protected static void WaitFor(Func<bool> done, int seconds = 20)
+        protected static void WaitFor(Func<bool> done)
         {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
+            DateTime end = DateTime.Now.AddSeconds(20);
             while (!done())
             {
                 Assert.True(DateTime.Now < end, "timed out");
