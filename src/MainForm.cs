@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using System.Windows.Forms;
 using Notation.DataAccess;
 using Notation.Localization;
@@ -75,7 +76,7 @@ namespace Notation
 
 		private void SaveSyncedNote(SimplenoteSyncEventArgs e)
 		{
-			lblStatus.Text = e.Error == null ? string.Empty : string.Format(CommonResource.ServerConnectionError, e.Error.Message);
+			lblStatus.Text = e.Error == null ? string.Empty : e.Error is WebException ? string.Format(CommonResource.ServerConnectionError, e.Error.Message) : e.Error.Message;
 			if (e.NewNote != null)
 			{
 				// A note from the cloud is synced, so it is never sent again as new.
@@ -95,7 +96,11 @@ namespace Notation
 				// Deleted online.
 				diskPersistence.Delete(e.OldNote);
 			}
-			LoadNotes();
+			// An error carries no notes, and after a disk error a new read would empty the list.
+			if (e.Error == null)
+			{
+				LoadNotes();
+			}
 		}
 
 		private void LoadNotes()

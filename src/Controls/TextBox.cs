@@ -37,6 +37,14 @@ namespace Notation.Controls {
             base.OnFontChanged(e);
         }
 
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            // A recreated handle has lost the cue banner, so a set CueText is sent again.
+            if (!string.IsNullOrEmpty(cueText))
+                SetCueText(cueText);
+        }
+
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             // Ctrl+Back and Ctrl+A are handled here and return true so the base control never sees

@@ -126,9 +126,8 @@ namespace Notation.DataAccess
             {
                 try
                 {
-                    // Overwrites the whole file using the system ANSI code page, so characters
-                    // outside it may not survive a save.
-                    stream = new StreamWriter(fileName, false, Encoding.Default);
+                    // Overwrites the whole file as UTF-8, so every character survives a save.
+                    stream = new StreamWriter(fileName, false, Encoding.UTF8);
                     break;
                 }
                 catch (IOException)

@@ -79,13 +79,14 @@ namespace Notation.DataAccess
             }
             catch (WebException ex)
             {
-                // Connection errors go out as events. Any other exception ends the run without an
-                // event.
+                // Connection errors go out as events, and so does any other exception that ends the
+                // run.
                 OnNewData(new SimplenoteSyncEventArgs(ex));
                 return;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                OnNewData(new SimplenoteSyncEventArgs(ex));
                 return;
             }
 

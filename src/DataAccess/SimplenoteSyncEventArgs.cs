@@ -16,12 +16,12 @@ namespace Notation.DataAccess
         /// <summary>
         /// Error-only form: NewNote and OldNote stay null.
         /// </summary>
-        public SimplenoteSyncEventArgs(WebException ex)
+        public SimplenoteSyncEventArgs(Exception ex)
         {
             this.Error = ex;
         }
         public Note NewNote { get; set; }
         public Note OldNote { get; set; }
-        public WebException Error { get; set; }
+        public Exception Error { get; set; }
     }
 }

@@ -31,7 +31,7 @@ namespace Notation.Tests
         {
             DiskPersistence disk = new DiskPersistence();
             DateTime created = new DateTime(2024, 5, 6, 7, 8, 9);
-            Note note = new Note { Id = "abc", Version = 3, Content = "a < b & \"c\"", Tags = new List<string> { "t" }, SystemTags = new List<string> { "pinned" }, Deleted = true, IsSynced = true, Created = created, Modified = created.AddDays(1) };
+            Note note = new Note { Id = "abc", Version = 3, Content = "a < b & \"c\", Grüße – 日本", Tags = new List<string> { "t" }, SystemTags = new List<string> { "pinned" }, Deleted = true, IsSynced = true, Created = created, Modified = created.AddDays(1) };
             string[] names = Enumerable.Range(0, 3).Select(i => Path.GetFileName(disk.Insert(note).FileName)).ToArray();
             Assert.Equal(new[] { "", "1", "2" }.Select(n => names[0].Replace(".xml", n + ".xml")), names);
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -97,7 +98,7 @@ namespace Notation.Tests
         }
 
         [Fact]
-        public void ConnectionErrorShowsInTheStatusLine()
+        public void SyncErrorsShowInTheStatusLine()
         {
             Settings.Default.SimplenotePassword = string.Empty;
             disk.Insert(NewNote("kept"));
@@ -107,6 +108,13 @@ namespace Notation.Tests
                 Control status = form.Controls.Find("lblStatus", true).Single();
                 WaitFor(() => status.Text != string.Empty);
                 Assert.Equal(string.Format(CommonResource.ServerConnectionError, "The remote server returned an error: (401) Unauthorized."), status.Text);
+                Assert.Equal(new[] { "kept" }, Listed(form));
+
+                // Any other error that ends a run shows too, such as an unreadable note file.
+                File.WriteAllText(Path.Combine(Path.GetDirectoryName(disk.GetAll()[0].FileName), "broken.xml"), "not xml");
+                Settings.Default.SimplenotePassword = "secret";
+                string unreadable = Assert.Throws<InvalidOperationException>(() => disk.GetAll()).Message;
+                WaitFor(() => status.Text == unreadable);
                 Assert.Equal(new[] { "kept" }, Listed(form));
             }
         }
