@@ -55,7 +55,7 @@ namespace Notation.Localization {
         /// <summary>
         ///    Looks up a localized string similar to Error exporting notes.
         ///
-        ///The [Folder]/[Format] doesnâ€™t support more than one note.
+        ///The [Folder]/[Format] doesn’t support more than one note.
         ///
         ///Please select another file name or mode..
         /// </summary>
