@@ -52,7 +52,7 @@ namespace Notation.DataAccess
                     // XML can still be read.
                     XmlReaderSettings settings = new XmlReaderSettings() { CheckCharacters = false };
                     XmlReader xmlReader = XmlReader.Create(fileStream, settings);
-                    Note newNote = (Note)_serializer.Deserialize(xmlReader); ;
+                    Note newNote = (Note)_serializer.Deserialize(xmlReader);
                     // FileName is not stored in the XML; it is set from the path the note was read
                     // from.
                     newNote.FileName = fileNames[i];
@@ -73,7 +73,7 @@ namespace Notation.DataAccess
             {
                 XmlReaderSettings settings = new XmlReaderSettings() { CheckCharacters = false };
                 XmlReader xmlReader = XmlReader.Create(fileStream, settings);
-                note = (Note)_serializer.Deserialize(xmlReader); ;
+                note = (Note)_serializer.Deserialize(xmlReader);
                 note.FileName = fileName;
                 fileStream.Close();
             }
