@@ -18,7 +18,7 @@ namespace Notation
             // background start, so autostart never pops up a running client.
             if(!SingleInstance.Start())
             {
-                if (!IsRunOnBackgroud(args))
+                if (!IsRunOnBackground(args))
                 {
                     SingleInstance.ShowFirstInstance();
                 }
@@ -35,7 +35,7 @@ namespace Notation
             Application.SetCompatibleTextRenderingDefault(false);
             // Must run before MainForm is built so its resources load in the chosen culture.
             ApplyProgramLanguage();
-            if (IsRunOnBackgroud(args))
+            if (IsRunOnBackground(args))
             {
                 Application.Run(new MainForm(false));
             }
@@ -54,7 +54,7 @@ namespace Notation
             Settings.Default.Save();
         }
 
-        private static bool IsRunOnBackgroud(string[] args)
+        private static bool IsRunOnBackground(string[] args)
         {
             // Only the first argument is checked, case-insensitively.
             return args.Length > 0 && args[0].Equals("/background", StringComparison.OrdinalIgnoreCase);
